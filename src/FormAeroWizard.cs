@@ -780,7 +780,7 @@ namespace mmToDxf
             #endregion
 
             #region Initialise
-            labelIcon.Image = global::ValsaTra.Properties.Resources.info;
+            labelIcon.Image = global::CadcorpDbDxfExporter.Properties.Resources.info;
             labelInfo.Text = "Exporting...";
             informationBoxFinish.Visible = true;
             Application.DoEvents();
@@ -878,7 +878,7 @@ namespace mmToDxf
             catch (System.Exception ex)
             {
                 labelInfo.Text = ex.Message;
-                labelIcon.Image = global::ValsaTra.Properties.Resources.error;
+                labelIcon.Image = global::CadcorpDbDxfExporter.Properties.Resources.error;
                 informationBoxFinish.Visible = true;
                 Application.DoEvents();
                 MessageBox.Show(new Form { TopMost = true }, "Sis.Export has failed", _msgboxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1011,7 +1011,7 @@ namespace mmToDxf
             string mmClass = _sisMan.GetStr(SisDataset, mmDataset, "_class$");
 
             labelInfo.Text = String.Format("{1}/{2} - {0}\nRetrieving items", overlayName, counter, counterMax);
-            labelIcon.Image = global::ValsaTra.Properties.Resources.info;
+            labelIcon.Image = global::CadcorpDbDxfExporter.Properties.Resources.info;
             informationBoxFinish.Visible = true;
             Application.DoEvents();
 
