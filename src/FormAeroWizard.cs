@@ -1419,7 +1419,7 @@ namespace mmToDxf
 
             if (radioButtonLayerItem.Checked || radioButtonLayerOverlay.Checked)
             {
-                templateSettingValid = true;
+                templateSettingValid = templateSettingValid || !checkBoxUseTemplate.Checked;
             }
             else
             {
