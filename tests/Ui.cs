@@ -24,6 +24,18 @@ namespace Tests
             Form.Show();
         }
 
+        /// <summary>The wizard on the given page, with every overlay ticked on page 1.</summary>
+        public static Wizard At(int page, SisApplication app, bool withEditor = true)
+        {
+            Wizard wizard = new Wizard(app, withEditor);
+            wizard.Get<CheckBox>("checkBoxCheckAll").Checked = true;
+            for (int i = 1; i < page; i++)
+            {
+                Assert.Empty(wizard.Next());
+            }
+            return wizard;
+        }
+
         public T Get<T>(string name) where T : Control
         {
             return (T)Form.Controls.Find(name, true).Single();
@@ -88,12 +100,10 @@ namespace Tests
                 string[] pair = setting.Split('=');
                 new MapManager(app).SetProfileStr("GenericDxfExporter::" + pair[0] + "$", pair[1]);
             }
-            using (Wizard wizard = new Wizard(app))
+            using (Wizard wizard = Wizard.At(5, app))
             {
-                wizard.Get<CheckBox>("checkBoxCheckAll").Checked = true;
-                List<string> messages = Enumerable.Range(0, 4).SelectMany(i => wizard.Next()).ToList();
                 wizard.Get<TextBox>("textBoxSingleFile").Text = file;
-                return messages.Concat(wizard.Next()).ToList();
+                return wizard.Next();
             }
         }
     }
