@@ -1450,6 +1450,7 @@ namespace mmToDxf
                     setSisParameter("GenericDxfExporter::LayerByItem$", "No");
                 }
                 setSisParameter("GenericDxfExporter::TemplateFile$", textBoxOwnTemplateLocation.Text);
+                _ownTemplateFile = textBoxOwnTemplateLocation.Text;
 
                 //allows user to use defaults each time
                 checkBoxIncludeTextThemes.Checked = (getSisParameter("GenericDxfExporter::IncludeText$", "Yes") == "Yes");
