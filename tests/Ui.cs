@@ -88,23 +88,5 @@ namespace Tests
             }
             return seen;
         }
-
-        /// <summary>
-        /// Exports the sample map's overlays, all ticked, with the choices offered by the given
-        /// settings; returns the messages shown.
-        /// </summary>
-        public static List<string> Export(SisApplication app, string file, params string[] settings)
-        {
-            foreach (string setting in settings)
-            {
-                string[] pair = setting.Split('=');
-                new MapManager(app).SetProfileStr("GenericDxfExporter::" + pair[0] + "$", pair[1]);
-            }
-            using (Wizard wizard = Wizard.At(5, app))
-            {
-                wizard.Get<TextBox>("textBoxSingleFile").Text = file;
-                return wizard.Next();
-            }
-        }
     }
 }
