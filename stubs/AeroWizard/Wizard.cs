@@ -41,7 +41,7 @@ namespace AeroWizard
 
     public class WizardControl : Control, ISupportInitialize
     {
-        private readonly Label _title = new Label { Name = "titleLabel", Dock = DockStyle.Top, Height = 40 };
+        private readonly Label _title = new Label { Dock = DockStyle.Top, Height = 40 };
         private readonly Panel _buttons = new Panel { Dock = DockStyle.Bottom, Height = 40 };
         private readonly Button _back = new Button { Name = "backButton", Text = "Back", Left = 150, Top = 8 };
         private readonly Button _next = new Button { Name = "nextButton", Text = "Next", Left = 235, Top = 8 };

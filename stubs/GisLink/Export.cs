@@ -16,13 +16,13 @@ namespace Cadcorp.SIS.GisLink.Library
         #region Themes
         public int IsOverlayThemeEnabled(int overlay, int theme)
         {
-            return M.Overlays[overlay].Themes[theme].Enabled ? 1 : 0;
+            return Map.Overlays[overlay].Themes[theme].Enabled ? 1 : 0;
         }
 
-        public void GetOverlayTheme(int overlay, string name, int theme) { M.Themes[name] = M.Overlays[overlay].Themes[theme].Copy(); }
-        public void LoadTheme(string name) { M.LoadedTheme = M.Themes[name].Copy(); }
-        public void StoreTheme(string name) { M.Themes[name] = M.LoadedTheme.Copy(); }
-        public void InsertOverlayTheme(int overlay, string name, int position) { M.Overlays[overlay].Themes.Insert(position, M.Themes[name].Copy()); }
+        public void GetOverlayTheme(int overlay, string name, int theme) { Map.Themes[name] = Map.Overlays[overlay].Themes[theme].Copy(); }
+        public void LoadTheme(string name) { Map.LoadedTheme = Map.Themes[name].Copy(); }
+        public void StoreTheme(string name) { Map.Themes[name] = Map.LoadedTheme.Copy(); }
+        public void InsertOverlayTheme(int overlay, string name, int position) { Map.Overlays[overlay].Themes.Insert(position, Map.Themes[name].Copy()); }
 
         /// <summary>
         /// Appends an overlay of Text items: one at the label origin of each item whose label
@@ -31,11 +31,11 @@ namespace Cadcorp.SIS.GisLink.Library
         /// </summary>
         public void ExplodeOverlayTheme(int overlay, int theme, double scale)
         {
-            Dictionary<string, object> contents = M.Overlays[overlay].Themes[theme].Properties;
+            Dictionary<string, object> contents = Map.Overlays[overlay].Themes[theme].Properties;
             object heightFormula;
             contents.TryGetValue("_heightFormula$", out heightFormula);
             Dataset text = new Dataset();
-            foreach (Item item in M.Overlays[overlay].Dataset.Items)
+            foreach (Item item in Map.Overlays[overlay].Dataset.Items)
             {
                 string label;
                 try
@@ -63,7 +63,7 @@ namespace Cadcorp.SIS.GisLink.Library
             }
             Overlay exploded = new Overlay { Dataset = text };
             exploded.Properties["_name$"] = "Text";
-            M.Overlays.Add(exploded);
+            Map.Overlays.Add(exploded);
         }
         #endregion
 
@@ -94,11 +94,11 @@ namespace Cadcorp.SIS.GisLink.Library
             return 1;
         }
 
-        public void GetOverlaySchema(int overlay, string name) { M.Schemas[name] = Copy(SchemaOf(M.Overlays[overlay])); }
-        public void LoadSchema(string name) { M.LoadedSchema = Copy(M.Schemas[name]); }
-        public void StoreSchema(string name) { M.Schemas[name] = Copy(M.LoadedSchema); }
-        public void SetOverlaySchema(int overlay, string name) { M.Overlays[overlay].Schema = Copy(M.Schemas[name]); }
-        public void LoadFeatureTable(string name) { M.LoadedFeatureTable = M.FeatureTables[name]; }
+        public void GetOverlaySchema(int overlay, string name) { Map.Schemas[name] = Copy(SchemaOf(Map.Overlays[overlay])); }
+        public void LoadSchema(string name) { Map.LoadedSchema = Copy(Map.Schemas[name]); }
+        public void StoreSchema(string name) { Map.Schemas[name] = Copy(Map.LoadedSchema); }
+        public void SetOverlaySchema(int overlay, string name) { Map.Overlays[overlay].Schema = Copy(Map.Schemas[name]); }
+        public void LoadFeatureTable(string name) { Map.LoadedFeatureTable = Map.FeatureTables[name]; }
         #endregion
 
         #region Export
@@ -110,8 +110,8 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             bool attributes = (string)JObject.Parse(parameters)["attributes"] == "true";
             StringBuilder dxf = new StringBuilder();
-            Pair(dxf, 999, parameters).Pair(dxf, 0, "SECTION").Pair(dxf, 2, "ENTITIES");
-            foreach (Overlay overlay in M.Overlays.Where(o => o.Dataset != null && Convert.ToInt32(o.Properties["_status&"]) != 0))
+            dxf.Pair(999, parameters).Pair(0, "SECTION").Pair(2, "ENTITIES");
+            foreach (Overlay overlay in Map.Overlays.Where(o => o.Dataset != null && Convert.ToInt32(o.Properties["_status&"]) != 0))
             {
                 List<Dictionary<string, object>> columns = attributes ? SchemaOf(overlay) : new List<Dictionary<string, object>>();
                 foreach (Item item in overlay.Dataset.Items)
@@ -130,7 +130,7 @@ namespace Cadcorp.SIS.GisLink.Library
                     }
                 }
             }
-            Pair(dxf, 0, "ENDSEC").Pair(dxf, 0, "EOF");
+            dxf.Pair(0, "ENDSEC").Pair(0, "EOF");
             File.WriteAllText(file, dxf.ToString(), Encoding.ASCII);
         }
 
@@ -138,25 +138,25 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             Point point = geometry as Point;
             bool text = (string)item.Get("_class$") == "Text";
-            Pair(dxf, 0, point == null ? "POLYLINE" : text ? "TEXT" : "POINT").Pair(dxf, 8, layer);
+            dxf.Pair(0, point == null ? "POLYLINE" : text ? "TEXT" : "POINT").Pair(8, layer);
             if (point != null)
             {
-                Pair(dxf, 10, point.X).Pair(dxf, 20, point.Y).Pair(dxf, 30, 0.0);
+                dxf.Pair(10, point.X).Pair(20, point.Y).Pair(30, 0.0);
                 if (text)
                 {
-                    Pair(dxf, 40, item.Get("_height#")).Pair(dxf, 1, item.Get("_text$"));
+                    dxf.Pair(40, item.Get("_height#")).Pair(1, item.Get("_text$"));
                 }
             }
             else
             {
-                Pair(dxf, 66, 1).Pair(dxf, 70, closed ? 1 : 0);
+                dxf.Pair(66, 1).Pair(70, closed ? 1 : 0);
             }
             if (values.Length > 0)
             {
-                Pair(dxf, 1001, "ATTRIBUTES");
+                dxf.Pair(1001, "ATTRIBUTES");
                 foreach (string value in values)
                 {
-                    Pair(dxf, 1000, value);
+                    dxf.Pair(1000, value);
                 }
             }
             if (point == null)
@@ -164,16 +164,10 @@ namespace Cadcorp.SIS.GisLink.Library
                 Coordinate[] vertices = geometry.Coordinates;
                 foreach (Coordinate vertex in closed ? vertices.Take(vertices.Length - 1) : vertices)
                 {
-                    Pair(dxf, 0, "VERTEX").Pair(dxf, 8, layer).Pair(dxf, 10, vertex.X).Pair(dxf, 20, vertex.Y).Pair(dxf, 30, 0.0);
+                    dxf.Pair(0, "VERTEX").Pair(8, layer).Pair(10, vertex.X).Pair(20, vertex.Y).Pair(30, 0.0);
                 }
-                Pair(dxf, 0, "SEQEND");
+                dxf.Pair(0, "SEQEND");
             }
-        }
-
-        private MapManager Pair(StringBuilder dxf, int code, object value)
-        {
-            dxf.Append(code).Append('\n').Append(Convert.ToString(value, Invariant)).Append('\n');
-            return this;
         }
 
         /// <summary>From the item's feature table by feature code, else its own layer, else "0".</summary>
@@ -183,7 +177,7 @@ namespace Cadcorp.SIS.GisLink.Library
             Dictionary<int, string> layers;
             string tableLayer;
             if (item.Properties.TryGetValue("_featureTable$", out table) && item.Properties.TryGetValue("_FC&", out code)
-                && M.FeatureTables.TryGetValue(Convert.ToString(table), out layers) && layers.TryGetValue(Convert.ToInt32(code), out tableLayer))
+                && Map.FeatureTables.TryGetValue(Convert.ToString(table), out layers) && layers.TryGetValue(Convert.ToInt32(code), out tableLayer))
             {
                 return tableLayer;
             }
@@ -210,5 +204,14 @@ namespace Cadcorp.SIS.GisLink.Library
             }
         }
         #endregion
+    }
+
+    internal static class Dxf
+    {
+        /// <summary>Appends one group code and its value.</summary>
+        internal static StringBuilder Pair(this StringBuilder dxf, int code, object value)
+        {
+            return dxf.Append(code).Append('\n').Append(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture)).Append('\n');
+        }
     }
 }

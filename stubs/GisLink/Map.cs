@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
-using Newtonsoft.Json;
 
 namespace Cadcorp.SIS.GisLink.Library
 {
@@ -61,7 +60,7 @@ namespace Cadcorp.SIS.GisLink.Library
         public Dataset Dataset;
         public List<Theme> Themes = new List<Theme>();
         /// <summary>Columns with _formula$ and _type&amp;; null until a schema is set.</summary>
-        public List<Dictionary<string, object>> Schema;
+        internal List<Dictionary<string, object>> Schema;
     }
 
     public class Dataset
@@ -90,8 +89,7 @@ namespace Cadcorp.SIS.GisLink.Library
         private static int _lastId;
 
         public Dictionary<string, object> Properties = new Dictionary<string, object>();
-        [JsonIgnore]
-        public Geometry Geometry;
+        internal Geometry Geometry;
         public bool Selected;
 
         public Item()

@@ -13,13 +13,13 @@ namespace Cadcorp.SIS.GisLink.Library
         {
         }
 
-        public int GetNumSelEx() { return M.Selection.Count; }
-        public void DeselectAll() { M.Selection.ForEach(i => i.Selected = false); }
-        public void CreateListFromSelection(string list) { M.Lists[list] = M.Selection; }
-        public void AddToList(string list) { List(list).Add(M.OpenItem); }
-        public void CreateRectLocus(string name, double x1, double y1, double x2, double y2) { M.Loci[name] = Rectangle(x1, y1, x2, y2); }
-        public void CreateItemFromLocus(string name) { AddItem(new Item { Geometry = M.Loci[name].Copy() }); }
-        public void CreateConvexHull() { AddItem(new Item { Geometry = M.OpenItem.Geometry.ConvexHull() }); }
+        public int GetNumSelEx() { return Map.Selection.Count; }
+        public void DeselectAll() { Map.Selection.ForEach(i => i.Selected = false); }
+        public void CreateListFromSelection(string list) { Map.Lists[list] = Map.Selection; }
+        public void AddToList(string list) { List(list).Add(Map.OpenItem); }
+        public void CreateRectLocus(string name, double x1, double y1, double x2, double y2) { Map.Loci[name] = Rectangle(x1, y1, x2, y2); }
+        public void CreateItemFromLocus(string name) { AddItem(new Item { Geometry = Map.Loci[name].Copy() }); }
+        public void CreateConvexHull() { AddItem(new Item { Geometry = Map.OpenItem.Geometry.ConvexHull() }); }
 
         public void ChangeLocusTestMode(string name, int test, int mode)
         {
@@ -36,10 +36,10 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             foreach (Item item in List(list))
             {
-                item.Geometry = item.Geometry.Intersection(M.OpenItem.Geometry);
+                item.Geometry = item.Geometry.Intersection(Map.OpenItem.Geometry);
                 if (item.Geometry.IsEmpty)
                 {
-                    M.DatasetOf(item).Items.Remove(item);
+                    Map.DatasetOf(item).Items.Remove(item);
                 }
             }
         }
@@ -49,7 +49,7 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             foreach (Item item in List(list).Where(i => i.Geometry is GeometryCollection))
             {
-                Dataset dataset = M.DatasetOf(item);
+                Dataset dataset = Map.DatasetOf(item);
                 dataset.Items.Remove(item);
                 for (int part = 0; part < item.Geometry.NumGeometries; part++)
                 {
@@ -63,11 +63,11 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             foreach (Item item in List(list))
             {
-                Dataset dataset = M.DatasetOf(item);
+                Dataset dataset = Map.DatasetOf(item);
                 dataset.Items.Remove(item);
                 Point at = (Point)item.Geometry;
                 AffineTransformation move = AffineTransformation.TranslationInstance(at.X, at.Y);
-                foreach (string piece in M.Shapes[(string)item.Get("_shape$")])
+                foreach (string piece in Map.Shapes[(string)item.Get("_shape$")])
                 {
                     dataset.Items.Add(new Item { Geometry = move.Transform(new WKTReader().Read(piece)), Selected = true });
                 }

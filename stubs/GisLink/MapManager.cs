@@ -27,7 +27,7 @@ namespace Cadcorp.SIS.GisLink.Library
             _disposed = true;
         }
 
-        protected Map M
+        protected Map Map
         {
             get
             {
@@ -44,28 +44,28 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             if (type == App && name == "_class$")
             {
-                return M == null ? "" : "SisWndDisplay";
+                return Map == null ? "" : "SisWndDisplay";
             }
             switch (type)
             {
                 case OpenItem:
-                    return M.OpenItem.Get(name);
+                    return Map.OpenItem.Get(name);
                 case App:
-                    if (name == "_nOverlay&") return M.Overlays.Count;
+                    if (name == "_nOverlay&") return Map.Overlays.Count;
                     break;
                 case OverlayType:
-                    Overlay overlay = M.Overlays[index];
+                    Overlay overlay = Map.Overlays[index];
                     if (name == "_nDataset&")
                     {
                         if (overlay.Dataset == null) throw new InvalidOperationException("The overlay has no dataset");
-                        return M.Datasets.IndexOf(overlay.Dataset);
+                        return Map.Datasets.IndexOf(overlay.Dataset);
                     }
                     if (name == "_nTheme&") return overlay.Themes.Count;
                     break;
                 case LoadedFeature:
-                    return M.LoadedFeatureTable[index];
+                    return Map.LoadedFeatureTable[index];
                 case Schema:
-                    return M.LoadedSchema.Count;
+                    return Map.LoadedSchema.Count;
             }
             return Bag(type, index)[name];
         }
@@ -74,12 +74,12 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             switch (type)
             {
-                case OpenItem: return M.OpenItem.Properties;
-                case App: return M.Properties;
-                case OverlayType: return M.Overlays[index].Properties;
-                case DatasetType: return M.Datasets[index].Properties;
-                case SchemaColumn: return M.LoadedSchema[index];
-                case ThemeContents: return M.LoadedTheme.Properties;
+                case OpenItem: return Map.OpenItem.Properties;
+                case App: return Map.Properties;
+                case OverlayType: return Map.Overlays[index].Properties;
+                case DatasetType: return Map.Datasets[index].Properties;
+                case SchemaColumn: return Map.LoadedSchema[index];
+                case ThemeContents: return Map.LoadedTheme.Properties;
             }
             throw new ArgumentException("Unknown object type " + type);
         }
@@ -108,19 +108,19 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             Overlay overlay = new Overlay { Dataset = new Dataset() };
             overlay.Properties["_name$"] = name;
-            M.Overlays.Insert(index, overlay);
+            Map.Overlays.Insert(index, overlay);
         }
 
         public void RemoveOverlay(int index)
         {
-            M.Overlays.RemoveAt(index);
+            Map.Overlays.RemoveAt(index);
         }
 
         /// <summary>Adds an item to the default overlay and opens it.</summary>
         protected void AddItem(Item item)
         {
-            M.Overlays[Convert.ToInt32(M.Properties["_nDefaultOverlay&"])].Dataset.Items.Add(item);
-            M.OpenItem = item;
+            Map.Overlays[Convert.ToInt32(Map.Properties["_nDefaultOverlay&"])].Dataset.Items.Add(item);
+            Map.OpenItem = item;
         }
 
         public void CreateRectangle(double x1, double y1, double x2, double y2)
@@ -138,47 +138,47 @@ namespace Cadcorp.SIS.GisLink.Library
         protected List<Item> List(string list)
         {
             List<Item> items;
-            if (!M.Lists.TryGetValue(list, out items))
+            if (!Map.Lists.TryGetValue(list, out items))
             {
-                M.Lists[list] = items = new List<Item>();
+                Map.Lists[list] = items = new List<Item>();
             }
             return items;
         }
 
         public int ScanOverlay(string list, int overlay, string filter, string locus)
         {
-            Func<Item, bool> passes = String.IsNullOrEmpty(filter) ? (i => true) : M.Filters[filter];
-            Geometry area = String.IsNullOrEmpty(locus) ? null : M.Loci[locus];
-            M.Lists[list] = M.Overlays[overlay].Dataset.Items.Where(i => passes(i) && (area == null || area.Intersects(i.Geometry))).ToList();
-            return M.Lists[list].Count;
+            Func<Item, bool> passes = String.IsNullOrEmpty(filter) ? (i => true) : Map.Filters[filter];
+            Geometry area = String.IsNullOrEmpty(locus) ? null : Map.Loci[locus];
+            Map.Lists[list] = Map.Overlays[overlay].Dataset.Items.Where(i => passes(i) && (area == null || area.Intersects(i.Geometry))).ToList();
+            return Map.Lists[list].Count;
         }
 
         public void CreateListFromOverlay(int overlay, string list)
         {
-            M.Lists[list] = M.Overlays[overlay].Dataset.Items.ToList();
+            Map.Lists[list] = Map.Overlays[overlay].Dataset.Items.ToList();
         }
 
         public int GetListSize(string list) { return List(list).Count; }
-        public void EmptyList(string list) { M.Lists.Remove(list); }
-        public void OpenList(string list, int index) { M.OpenItem = List(list)[index]; }
-        public void OpenSel(int index) { M.OpenItem = M.Selection[index]; }
+        public void EmptyList(string list) { Map.Lists.Remove(list); }
+        public void OpenList(string list, int index) { Map.OpenItem = List(list)[index]; }
+        public void OpenSel(int index) { Map.OpenItem = Map.Selection[index]; }
         public void SetListStr(string list, string name, string value) { List(list).ForEach(i => i.Properties[name] = value); }
         public void SetListInt(string list, string name, int value) { List(list).ForEach(i => i.Properties[name] = value); }
 
         /// <summary>Copies the list's items into the default overlay.</summary>
         public void CopyListItems(string list)
         {
-            Dataset target = M.Overlays[Convert.ToInt32(M.Properties["_nDefaultOverlay&"])].Dataset;
+            Dataset target = Map.Overlays[Convert.ToInt32(Map.Properties["_nDefaultOverlay&"])].Dataset;
             target.Items.AddRange(List(list).Select(i => i.Copy(i.Geometry.Copy())).ToList());
         }
 
         public void Delete(string list)
         {
-            foreach (Dataset dataset in M.Datasets)
+            foreach (Dataset dataset in Map.Datasets)
             {
                 dataset.Items.RemoveAll(List(list).Contains);
             }
-            M.Lists.Remove(list);
+            Map.Lists.Remove(list);
         }
 
         public void MoveList(string list, double dx, double dy, double dz, double angle, double scale)
@@ -201,7 +201,7 @@ namespace Cadcorp.SIS.GisLink.Library
         {
             List<List<Func<Item, bool>>> alternatives = Regex.Split(expression, @"\s+Or\s+")
                 .Select(a => Regex.Split(a, @"\s+And\s+").Select(Term).ToList()).ToList();
-            M.Filters[name] = item => alternatives.Any(terms => terms.All(term => term(item)));
+            Map.Filters[name] = item => alternatives.Any(terms => terms.All(term => term(item)));
         }
 
         private static Func<Item, bool> Term(string term)
@@ -231,14 +231,14 @@ namespace Cadcorp.SIS.GisLink.Library
         public void CreateClassTreeFilter(string name, string classes)
         {
             List<string> wanted = classes.Split(' ').Where(c => c.StartsWith("+")).Select(c => c.Substring(1)).ToList();
-            M.Filters[name] = item => wanted.Contains((string)item.Get("_class$"));
+            Map.Filters[name] = item => wanted.Contains((string)item.Get("_class$"));
         }
         #endregion
 
         #region Loci and extents
         public void CreateLocusFromItem(string name, int test, int mode)
         {
-            M.Loci[name] = M.OpenItem.Geometry;
+            Map.Loci[name] = Map.OpenItem.Geometry;
         }
 
         protected static Geometry Rectangle(double x1, double y1, double x2, double y2)
@@ -253,7 +253,7 @@ namespace Cadcorp.SIS.GisLink.Library
 
         public string GetDisplayExtent()
         {
-            return Extent(new Envelope(M.Window[0], M.Window[2], M.Window[1], M.Window[3]));
+            return Extent(new Envelope(Map.Window[0], Map.Window[2], Map.Window[1], Map.Window[3]));
         }
 
         public string GetListExtent(string list)
@@ -266,7 +266,7 @@ namespace Cadcorp.SIS.GisLink.Library
         public string GetDatasetExtent(int dataset)
         {
             Envelope extent = new Envelope();
-            M.Datasets[dataset].Items.ForEach(i => extent.ExpandToInclude(i.Geometry.EnvelopeInternal));
+            Map.Datasets[dataset].Items.ForEach(i => extent.ExpandToInclude(i.Geometry.EnvelopeInternal));
             return Extent(extent);
         }
 

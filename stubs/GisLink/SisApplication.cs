@@ -11,10 +11,7 @@ namespace Cadcorp.SIS.GisLink.Library
     {
         public GisLinkProgramAttribute(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
     }
 
     public delegate void SisClickHandler(object sender, SisClickArgs e);
