@@ -34,7 +34,7 @@ namespace Cadcorp.SIS.GisLink.Library
             Dictionary<string, object> contents = Map.Overlays[overlay].Themes[theme].Properties;
             object heightFormula;
             contents.TryGetValue("_heightFormula$", out heightFormula);
-            Dataset text = new Dataset();
+            List<Item> text = new List<Item>();
             foreach (Item item in Map.Overlays[overlay].Dataset.Items)
             {
                 string label;
@@ -59,11 +59,10 @@ namespace Cadcorp.SIS.GisLink.Library
                 {
                     textItem.Properties[name] = item.Properties[name];
                 }
-                text.Items.Add(textItem);
+                text.Add(textItem);
             }
-            Overlay exploded = new Overlay { Dataset = text };
-            exploded.Properties["_name$"] = "Text";
-            Map.Overlays.Add(exploded);
+            CreateInternalOverlay("Text", Map.Overlays.Count);
+            Map.Overlays.Last().Dataset.Items.AddRange(text);
         }
         #endregion
 

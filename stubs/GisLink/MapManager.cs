@@ -116,10 +116,15 @@ namespace Cadcorp.SIS.GisLink.Library
             Map.Overlays.RemoveAt(index);
         }
 
+        private Dataset DefaultDataset
+        {
+            get { return Map.Overlays[Convert.ToInt32(Map.Properties["_nDefaultOverlay&"])].Dataset; }
+        }
+
         /// <summary>Adds an item to the default overlay and opens it.</summary>
         protected void AddItem(Item item)
         {
-            Map.Overlays[Convert.ToInt32(Map.Properties["_nDefaultOverlay&"])].Dataset.Items.Add(item);
+            DefaultDataset.Items.Add(item);
             Map.OpenItem = item;
         }
 
@@ -168,8 +173,7 @@ namespace Cadcorp.SIS.GisLink.Library
         /// <summary>Copies the list's items into the default overlay.</summary>
         public void CopyListItems(string list)
         {
-            Dataset target = Map.Overlays[Convert.ToInt32(Map.Properties["_nDefaultOverlay&"])].Dataset;
-            target.Items.AddRange(List(list).Select(i => i.Copy(i.Geometry.Copy())).ToList());
+            DefaultDataset.Items.AddRange(List(list).Select(i => i.Copy(i.Geometry.Copy())).ToList());
         }
 
         public void Delete(string list)
@@ -251,6 +255,16 @@ namespace Cadcorp.SIS.GisLink.Library
             return String.Format(Invariant, "{0:R},{1:R},0,{2:R},{3:R},0", e.MinX, e.MinY, e.MaxX, e.MaxY);
         }
 
+        private static string Extent(IEnumerable<Item> items)
+        {
+            Envelope extent = new Envelope();
+            foreach (Item item in items)
+            {
+                extent.ExpandToInclude(item.Geometry.EnvelopeInternal);
+            }
+            return Extent(extent);
+        }
+
         public string GetDisplayExtent()
         {
             return Extent(new Envelope(Map.Window[0], Map.Window[2], Map.Window[1], Map.Window[3]));
@@ -258,16 +272,12 @@ namespace Cadcorp.SIS.GisLink.Library
 
         public string GetListExtent(string list)
         {
-            Envelope extent = new Envelope();
-            List(list).ForEach(i => extent.ExpandToInclude(i.Geometry.EnvelopeInternal));
-            return Extent(extent);
+            return Extent(List(list));
         }
 
         public string GetDatasetExtent(int dataset)
         {
-            Envelope extent = new Envelope();
-            Map.Datasets[dataset].Items.ForEach(i => extent.ExpandToInclude(i.Geometry.EnvelopeInternal));
-            return Extent(extent);
+            return Extent(Map.Datasets[dataset].Items);
         }
 
         public void SplitExtent(ref double x1, ref double y1, ref double z1, ref double x2, ref double y2, ref double z2, string extent)
