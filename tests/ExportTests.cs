@@ -205,7 +205,11 @@ namespace Tests
             SisApplication app = Ui.SampleApp();
             Assert.Equal(new[] { 0.0, 50 }, Start(Export(app, "Transform=Yes"), "Roads"));
             Assert.Equal(new[] { 529800000.0, 180000000 }, Start(Export(app, "Transform=No", "Scale=Yes"), "Roads"));
-            Assert.Equal(new[] { 0.0, 50000 }, Start(Export(app, "Transform=Yes", "Scale=Yes"), "Roads"));
+            List<Entity> millimetres = Export(app, "Transform=Yes", "Scale=Yes");
+            Assert.Equal(new[] { 0.0, 50000 }, Start(millimetres, "Roads"));
+            Entity label = millimetres.Single(e => e.Text == "Town Hall");
+            Assert.Equal(new[] { 275000.0, 125000 }, label.Points.Single());
+            Assert.StartsWith("4409.722", label.Height);
         }
     }
 }

@@ -87,6 +87,8 @@ namespace Cadcorp.SIS.GisLink.Library
     public class Item
     {
         private static int _lastId;
+        /// <summary>The point size of the default text style, for an item whose map file gives none.</summary>
+        private const int DefaultPointHeight = 10;
 
         public Dictionary<string, object> Properties = new Dictionary<string, object>();
         internal Geometry Geometry;
@@ -113,7 +115,7 @@ namespace Cadcorp.SIS.GisLink.Library
             return copy;
         }
 
-        /// <summary>A stored property, else one the geometry gives; an unknown property throws.</summary>
+        /// <summary>A stored property, else one the geometry or the text style gives; an unknown property throws.</summary>
         internal object Get(string name)
         {
             object value;
@@ -131,6 +133,8 @@ namespace Cadcorp.SIS.GisLink.Library
                     return Geometry.InteriorPoint.X;
                 case "_oy#":
                     return Geometry.InteriorPoint.Y;
+                case "_point_height&":
+                    return DefaultPointHeight;
             }
             throw new KeyNotFoundException("Unknown property " + name);
         }
