@@ -748,12 +748,12 @@ namespace mmToDxf
                     case "AutoCAD 2013":
                         _version = ",\"version\":\"2013\""; break;
                     // For an unrecognised format, _version is cleared, the information box is
-                    // shown and the page move is cancelled.
+                    // shown and the page move is cancelled, without exporting.
                     default:
                         _version = null;
                         informationBoxFinish.Visible = true;
                         e.Cancel = true; //cannot proceed without selecting a DXF format
-                        break;
+                        return;
                 }
                 wizard1_Finish();
             }

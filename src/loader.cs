@@ -61,6 +61,7 @@ namespace mmToDxf
 
                 // show message box
                 MessageBox.Show((IWin32Window)dummyForm, "A map window must be current", "DXF Exporter", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                dummyForm.Dispose();
             }
             else
             {
@@ -69,6 +70,7 @@ namespace mmToDxf
                 frm.StartPosition = FormStartPosition.CenterScreen;
                 // Modal, so the map manager stays valid until the wizard closes.
                 frm.ShowDialog();
+                frm.Dispose();
             }
 
             // Runs on both branches so the map manager handed to the handler is always released.
