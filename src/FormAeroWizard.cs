@@ -16,7 +16,7 @@ namespace mmToDxf
     public partial class FormAeroWizard : System.Windows.Forms.Form
     {
         private const int SisOpenList = 0;
-        private const int SisApp = 4;
+        internal const int SisApp = 4;
         private const int SisOverlay = 5;
         private const int SisDataset = 6;
         private const int SisLoadedFeature = 10;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Cadcorp.SIS.GisLink.Library;
-using System.Drawing;
 using CadcorpDbDxfExporter.Properties;
 using System.Net;
 
@@ -43,15 +42,15 @@ namespace mmToDxf
             // do debuggery thing
             if (Dns.GetHostName() == "devhost.example")
             {
-                SisRibbonButton dbggrButton = new SisRibbonButton("debugger", new SisClickHandler(debuggerRoutine));
-                newGroup.Controls.Add(dbggrButton);
+                SisRibbonButton debuggerButton = new SisRibbonButton("debugger", new SisClickHandler(debuggerRoutine));
+                newGroup.Controls.Add(debuggerButton);
             }
         }
 
         private void exportDxf(object sender, SisClickArgs e)
         {
             // is the current window a map window?
-            string wtype = e.MapManager.GetStr(4, 0, "_class$");
+            string wtype = e.MapManager.GetStr(FormAeroWizard.SisApp, 0, "_class$");
             // Any other window class, or none, means there is no map to export from.
             if (wtype != "SisWndDisplay")
             {
@@ -60,7 +59,7 @@ namespace mmToDxf
                 dummyForm.TopMost = true;
 
                 // show message box
-                MessageBox.Show((IWin32Window)dummyForm, "A map window must be current", "DXF Exporter", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(dummyForm, "A map window must be current", "DXF Exporter", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 dummyForm.Dispose();
             }
             else
