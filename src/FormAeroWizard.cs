@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using System.Net;
 using System.Text;
@@ -9,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Globalization;
 using Cadcorp.SIS.GisLink.Library;
-using System.Linq;
 
 namespace mmToDxf
 {
@@ -81,9 +79,8 @@ namespace mmToDxf
                     if (status > StatusVisible)
                     {
                         string overlayName = _sisMan.GetStr(SisOverlay, iOverlay, "_name$");
-                        overlayPos OverlayPos = new overlayPos(overlayName, iOverlay);
                         checkedListBoxOverlays.Items.Add(overlayName);
-                        _validOverlays.Add(OverlayPos);
+                        _validOverlays.Add(new overlayPos(overlayName, iOverlay));
                     }
                 }
                 catch (System.Exception)
@@ -213,7 +210,7 @@ namespace mmToDxf
               // The feature table is set on every item of the overlay so the exporter picks up
               // layers, linetypes and colours from it. If the scan finds nothing, no change is
               // made.
-              if (sis.ScanOverlay("OsmmItems", overlayNo, "", "") > 0L)
+              if (sis.ScanOverlay("OsmmItems", overlayNo, "", "") > 0)
                 {
                     sis.SetListStr("OsmmItems", "_featureTable$", featureTable);
                 }    
@@ -1008,7 +1005,6 @@ namespace mmToDxf
             }
 
             string overlayName = _sisMan.GetStr(SisOverlay, overlayToExport, "_name$");
-            string mmClass = _sisMan.GetStr(SisDataset, mmDataset, "_class$");
 
             labelInfo.Text = String.Format("{1}/{2} - {0}\nRetrieving items", overlayName, counter, counterMax);
             labelIcon.Image = global::CadcorpDbDxfExporter.Properties.Resources.info;
@@ -1130,7 +1126,6 @@ namespace mmToDxf
                             }
                         }
                     }
-                    int itemCount = _listOfItemIds.Count();
                     _listOfItemIds.Clear();
                 }
                 #endregion
